@@ -159,6 +159,17 @@ public partial class PlanetSelectorUi : UiScreen
         Camera.main.transform.Translate(-2.5f, 0, 0);
     }
 
+    /// <summary>
+    /// Moves the camera in front of the current planet, looking at it along its forward axis, and shows
+    /// that planet on the bottom bar.
+    /// </summary>
+    void ChangeCameraTarget()
+    {
+        var newTarget = this.listPlanets[this.currentPlanetIndex];
+        this.CameraObject.transform.position = newTarget.transform.position + new Vector3(0, 0, -10);
+        this.UpdateCurrentPlanetUi(newTarget);
+    }
+
     void UpdateCurrentPlanetUi(GameObject newTarget)
     {
         var planet = ((PlanetBehavior)newTarget.GetComponent(typeof(PlanetBehavior))).Planet;
