@@ -68,7 +68,7 @@ namespace UnityEngine
                     }
                 }
             }
-            roots.ToList().ForEach(Walk);
+            roots.ForEach(Walk);
             return found;
         }
     }
