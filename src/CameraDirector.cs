@@ -16,9 +16,9 @@ public class CameraDirector : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Zero means no move is pending, so Update stops sliding once the camera has arrived; -1
+        // NaN means no move is pending, so Update stops sliding once the camera has arrived; -1
         // set in Start counts as a pending move.
-        if (destinationX != 0)
+        if (!float.IsNaN(destinationX))
         {
             Debug.Log("Destination: " + destinationX);
             // Moves at most 0.5 units per frame, so travel time depends on frame rate rather than
@@ -30,8 +30,8 @@ public class CameraDirector : MonoBehaviour
             // remaining distance is under the step.
             if (Math.Abs(transform.position.x - destinationX) == 0)
             {
-                Pivot.transform.position.Set(destinationX, transform.position.y, transform.position.z);
-                destinationX = 0;
+                Pivot.transform.position = new Vector3(destinationX, transform.position.y, transform.position.z);
+                destinationX = float.NaN;
             }
         }
     }

@@ -176,7 +176,7 @@ public class DataContainer
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveBinder();
-            FileStream file = File.Open(Application.persistentDataPath + GetGameSaveName(campaignId), FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + GetGameSaveName(campaignId), FileMode.Open);
             Campaign save = (Campaign)bf.Deserialize(file);
             file.Close();
             if (setSelected)
@@ -236,7 +236,7 @@ public class DataContainer
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveBinder();
-            FileStream file = File.Open(Application.persistentDataPath + campaignsSaveName, FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + campaignsSaveName, FileMode.Open);
             CampaignsSave = (CampaignsSave)bf.Deserialize(file);
             file.Close();
         }

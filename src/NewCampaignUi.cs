@@ -16,8 +16,8 @@ public class NewCampaignUi : UiScreen
     public void OnValidateClick()
     {
         var campaignName = CampaignNameField.GetComponent<InputField>().text;
-        // Convert.ToInt32 throws on text that is not a number.
-        var planetCount = Convert.ToInt32(PlanetsCountField.GetComponent<InputField>().text);
+        // Text that is not a number gives 0, which the clamp below raises to 4.
+        int.TryParse(PlanetsCountField.GetComponent<InputField>().text, out var planetCount);
 
         if (planetCount > maxPlanetsCount)
         {

@@ -126,10 +126,9 @@ public partial class PlanetSelectorUi : UiScreen
 
     public void SelectPlanet(Planet planet)
     {
-        // The index is taken from ListPlanets but is used to index listPlanets, so the two orders
-        // need to match.
-        this.currentPlanetIndex = DataContainer.GetInstance().ListPlanets.IndexOf(planet);
-        // IndexOf returns -1 for an unknown planet; that falls back to the first planet.
+        // The index is taken from listPlanets, whose scene order may differ from ListPlanets.
+        this.currentPlanetIndex = Array.FindIndex(this.listPlanets, p => p.GetComponent<PlanetBehavior>().Planet == planet);
+        // FindIndex returns -1 for an unknown planet; that falls back to the first planet.
         this.currentPlanetIndex = Math.Max(0, this.currentPlanetIndex);
         this.ChangeCameraTarget();
     }

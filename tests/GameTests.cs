@@ -283,6 +283,12 @@ public class GameTests
         Assert.Contains("button MainMenu", Play("click Back"));
         Play("click Planets", "click PlanetItem 3");
         AssertOnPlanet(2);
+
+        // The scene may hold the planets in another order than the campaign.
+        GameObject.FindGameObjectsWithTag("Planet")[3].transform.SetAsFirstSibling();
+        Play("key P", "click Menu", "click Planets", "click PlanetItem 3");
+        var picked = GameObject.FindGameObjectsWithTag("Planet").Single(p => p.GetComponent<PlanetBehavior>().Planet == Data.ListPlanets[2]);
+        AssertNear(picked.transform.position + new Vector3(0, 0, -10), Camera.main.transform.position);
     }
 
     [Fact]
@@ -291,6 +297,7 @@ public class GameTests
         Assert.Contains("camera (-1.00, 0.00, 0.00)", Play("wait 0.1"));
         Assert.Contains("camera (-0.50, 0.00, 0.00)", Play("click About"));
         Assert.Contains("camera (9.00, 0.00, 0.00)", Play("wait 1"));
+        Assert.Equal(9, Camera.main.GetComponent<CameraDirector>().Pivot.transform.position.x);
         Assert.Contains("camera (0.00, 0.00, 0.00)", Play("click Back"));
     }
 
