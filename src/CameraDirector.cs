@@ -48,5 +48,6 @@ public class CameraDirector : MonoBehaviour
     public void GoBackToOriginalPosition()
     {
         transform.position = new Vector3(0, transform.position.y, transform.position.z);
+        destinationX = float.NaN;
     }
 }

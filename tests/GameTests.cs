@@ -299,6 +299,7 @@ public class GameTests
         Assert.Contains("camera (9.00, 0.00, 0.00)", Play("wait 1"));
         Assert.Equal(9, Camera.main.GetComponent<CameraDirector>().Pivot.transform.position.x);
         Assert.Contains("camera (0.00, 0.00, 0.00)", Play("click Back"));
+        Assert.Contains("camera (0.00, 0.00, 0.00)", Play("click About", "click Back", "wait 1"));
     }
 
     [Fact]
