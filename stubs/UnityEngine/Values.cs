@@ -41,13 +41,6 @@ namespace UnityEngine
             return current + (target - current) * (maxDistanceDelta / distance);
         }
 
-        public void Set(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
-
         public override string ToString() => FormattableString.Invariant($"({this.x:F2}, {this.y:F2}, {this.z:F2})");
 
         internal Numerics.Vector3 ToNumerics() => new Numerics.Vector3(this.x, this.y, this.z);
