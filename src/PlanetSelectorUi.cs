@@ -135,8 +135,8 @@ public partial class PlanetSelectorUi : UiScreen
 
     public void OpenPlanetDetails()
     {
-        var bahavior = (PlanetBehavior)this.listPlanets[this.currentPlanetIndex].GetComponent(typeof(PlanetBehavior));
-        DataContainer.GetInstance().SelectedPlanet = bahavior.Planet;
+        var behavior = this.listPlanets[this.currentPlanetIndex].GetComponent<PlanetBehavior>();
+        DataContainer.GetInstance().SelectedPlanet = behavior.Planet;
 
         this.screenManager.NavigateToScreen(this.screenManager.PlanetDetails);
         // Shifts the camera 2.5 units right while details are open; ClosePlanetDetails moves it
@@ -171,7 +171,7 @@ public partial class PlanetSelectorUi : UiScreen
 
     void UpdateCurrentPlanetUi(GameObject newTarget)
     {
-        var planet = ((PlanetBehavior)newTarget.GetComponent(typeof(PlanetBehavior))).Planet;
+        var planet = newTarget.GetComponent<PlanetBehavior>().Planet;
         this.PlanetNameLabel.text = planet.Name;
 
         // Unowned planets have a null PlayerId; a null owner shows the claim prompt.

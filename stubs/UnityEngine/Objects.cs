@@ -84,11 +84,6 @@ namespace UnityEngine
             return this.components.OfType<T>().FirstOrDefault();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return this.components.FirstOrDefault(type.IsInstanceOfType);
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)this.AddComponent(typeof(T));
