@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public partial class PlanetSelectorUi : UiScreen
+public class PlanetSelectorUi : UiScreen
 {
     private const string PLANET_TAG = "Planet";
     private const string PLANET_DETAILS_TAG = "PlanetDetails";
