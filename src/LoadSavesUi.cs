@@ -46,7 +46,7 @@ public class LoadSavesUi : UiScreen
             var title = prefab.transform.Find("Panel/Title/SaveName");
             title.GetComponent<Text>().text = campaign.Name;
 
-            string campaignDescription = this.GetPlanetDescription(campaign);
+            string campaignDescription = this.GetCampaignDescription(campaign);
             Transform description = prefab.transform.Find("Panel/SaveDescription");
             description.GetComponent<Text>().text = campaignDescription;
 
@@ -80,7 +80,7 @@ public class LoadSavesUi : UiScreen
         this.Content.GetComponent<RectTransform>().sizeDelta = new Vector2(this.Content.GetComponent<RectTransform>().sizeDelta.x, newSize);
     }
 
-    private string GetPlanetDescription(Campaign campaign)
+    private string GetCampaignDescription(Campaign campaign)
     {
         string description = string.Format("{0} planets", campaign.ListPlanets.Count);
 
