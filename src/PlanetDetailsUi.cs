@@ -59,7 +59,7 @@ public class PlanetDetailsUi : UiScreen
 
     void DisplayNoOwnerUi()
     {
-        PlanetOwnerName.text = string.Format("Nobody controls this world yet");
+        PlanetOwnerName.text = "Nobody controls this world yet";
         PlanetOwnerArmy.text = "Tap to claim it!";
         PlanetOwnerNotes.text = string.Empty;
     }
